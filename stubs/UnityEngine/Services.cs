@@ -35,7 +35,7 @@ namespace UnityEngine
         static HashSet<string> lastKeys = new HashSet<string>(), lastButtons = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static Vector3 mousePosition;
+        public static Vector3 mousePosition = new Vector3(280, 160, 0);
 
         public static void SetKey(string name, bool held) { Set(keys, name, held); }
         public static void SetButton(string name, bool held) { Set(buttons, name, held); }
@@ -77,14 +77,17 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Objects the host registers by path; a GameObject registered here is a prefab, out of the scene.</summary>
+    /// <summary>
+    /// Objects the host registers by path, replacing what the path held; a GameObject registered here
+    /// is a prefab, out of the scene.
+    /// </summary>
     public static class Resources
     {
         static readonly Dictionary<string, List<Object>> assets = new Dictionary<string, List<Object>>();
 
         public static void Add(string path, params Object[] objects)
         {
-            if (!assets.ContainsKey(path)) assets[path] = new List<Object>();
+            assets[path] = new List<Object>();
             foreach (Object o in objects)
             {
                 if (o is GameObject go) Engine.MakeAsset(go);

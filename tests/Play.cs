@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Starts one of the example's scenes on a fresh stand-in engine and drives it frame by frame, as
+/// the terminal loop does.
+/// </summary>
+static class Play
+{
+    public const float Step = 1 / 30f;
+    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "castle-platformer-tests", "prefs.txt");
+
+    public static void Scene(int index, int seed = 1, bool keepPrefs = false)
+    {
+        Engine.Reset();
+        if (!keepPrefs && File.Exists(PrefsFile)) File.Delete(PrefsFile);
+        PlayerPrefs.path = PrefsFile;
+        UnityEngine.Random.InitState(seed);
+        // The game keeps these in statics across scenes, as the engine would within one run
+        RunningPoints.resetRunningPoints();
+        RunningPoints.resetCurrentLevel();
+        Scenes.Register();
+        Engine.LoadScene(index);
+        Frames(1);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Engine.Frame(Step);
+    }
+
+    public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds / Step)); }
+
+    public static void Press(string button)
+    {
+        Input.SetButton(button, true);
+        Frames(1);
+        Input.SetButton(button, false);
+        Frames(1);
+    }
+
+    public static void Key(string key)
+    {
+        Input.SetKey(key, true);
+        Frames(1);
+        Input.SetKey(key, false);
+        Frames(1);
+    }
+
+    public static void Walk(float direction, int frames)
+    {
+        Input.SetAxis("Horizontal", direction);
+        Frames(frames);
+        Input.SetAxis("Horizontal", 0);
+    }
+
+    public static GameObject Find(string name) { return GameObject.Find(name); }
+    public static Player Player { get { return Find("Player").GetComponent<Player>(); } }
+    public static Vector3 Position(string name) { return Find(name).transform.position; }
+    public static string Text(string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
+    public static void NoErrors()
+    {
+        Assert.Empty(Engine.Errors);
+    }
+}
