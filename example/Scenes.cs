@@ -30,13 +30,14 @@ public static class Scenes
         string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
                             "Ground", "Player", "Enemy", "NoEnemyCollisions", "Guard", "PlayerProjectile", "EnemyProjectile", "Crow" };
         layers.CopyTo(Engine.LayerNames, 0);
-        // Tiles, guards and enemy shots meet nothing by trigger; player shots meet only the crow
+        // Tiles, guards and enemy shots meet nothing by trigger; player shots and the crow meet only each other
         for (int other = 0; other < 32; other++)
         {
             Physics2D.IgnoreLayerCollision(Ground, other);
             Physics2D.IgnoreLayerCollision(GuardLayer, other);
             Physics2D.IgnoreLayerCollision(EnemyShot, other);
             Physics2D.IgnoreLayerCollision(Shot, other, other != CrowLayer);
+            Physics2D.IgnoreLayerCollision(CrowLayer, other, other != Shot);
         }
 
         for (int s = 0; s < Styles.Length; s++)
@@ -217,6 +218,7 @@ public static class Scenes
         Prefab(wallOfDeath);
 
         worldTrigger = Obj("TriggerWorldBuilding", 0, 0);
+        worldTrigger.AddComponent<WorldBuildingTrigger>();
         Box(worldTrigger, 1, 40, true).offset = new Vector2(0, 10);
         Prefab(worldTrigger);
 

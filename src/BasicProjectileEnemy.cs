@@ -31,6 +31,7 @@ public class BasicProjectileEnemy : BasicEnemyController, PGCableEnemy
         facingRight = true;
         player = GameObject.FindGameObjectsWithTag("Player")[0];
         controller = GetComponent<Controller2D>();
+        originalColour = GetComponent<SpriteRenderer>().color;
         projectileParent = GameObject.Find("ProjectileParent");
         timeOfLastDirectionChange = 0f;
         directionChangeCooldown = 2f;

@@ -22,6 +22,7 @@ public class BasicRammingEnemy : BasicEnemyController, PGCableEnemy
         facingRight = true;
         player = GameObject.FindGameObjectsWithTag("Player")[0];
         controller = GetComponent<Controller2D>();
+        originalColour = GetComponent<SpriteRenderer>().color;
         // If InitializeEnemy has not run yet, randomAngleVariation is 0 and the first heading
         // points straight at the player.
         PickNewDirection();

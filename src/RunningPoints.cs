@@ -26,10 +26,10 @@ public class RunningPoints : MonoBehaviour {
 			topXPosition = xPosition;
 			// Higher levels fill the counter faster, by currentLevel per new unit.
 			counter = counter + currentLevel;
-			// The counter is never reset here, so once it reaches 6 every new unit adds a point
-			// until resetRunningPoints.
-			if (counter >= INCREASE_POINT_NUM){
+			// A point each time the counter fills; what is left over counts toward the next.
+			while (counter >= INCREASE_POINT_NUM){
 				ScoreNumberController.increasePoints();
+				counter = counter - INCREASE_POINT_NUM;
 			}
 		}
 	}

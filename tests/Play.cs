@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,44 @@ static class Play
         Input.SetAxis("Horizontal", direction);
         Frames(frames);
         Input.SetAxis("Horizontal", 0);
+    }
+
+    /// <summary>Holds the player high above the level at x, out of reach of tiles and pickups.</summary>
+    public static void Hover(float x, int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            Find("Player").transform.position = new Vector3(x, 25, 0);
+            Frames(1);
+        }
+    }
+
+    /// <summary>Sets the player in the current door and waits out the fade, the new level and the fade back.</summary>
+    public static void NextLevel()
+    {
+        Find("Player").transform.position = Position("Door");
+        Seconds(10);
+    }
+
+    /// <summary>Takes the player to each world-building trigger in turn until the level's end is built.</summary>
+    public static void BuildWholeLevel()
+    {
+        while (All<WorldBuildingTrigger>().Count > 0)
+        {
+            Hover(All<WorldBuildingTrigger>()[0].transform.position.x, 40);
+        }
+    }
+
+    /// <summary>Every component of type T in the loaded scenes.</summary>
+    public static List<T> All<T>()
+    {
+        List<T> found = new List<T>();
+        foreach (GameObject go in Engine.Objects)
+        {
+            T component = go.GetComponent<T>();
+            if (component != null) found.Add(component);
+        }
+        return found;
     }
 
     public static GameObject Find(string name) { return GameObject.Find(name); }
