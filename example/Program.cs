@@ -15,8 +15,10 @@ using UnityEngine.UI;
 public static class Program
 {
     // A terminal reports presses and repeats, never releases: a key counts as held this long after
-    // its last report, longer after a first press to cover the delay before repeats begin.
-    const double FirstHold = 0.5, RepeatHold = 0.12;
+    // its last report, longer after the first press of a key that is held to move, jump or aim, to
+    // cover the delay before repeats begin.
+    const double FirstHold = 0.5, TapHold = 0.15, RepeatHold = 0.12;
+    static readonly HashSet<string> heldKeys = new HashSet<string> { "left", "right", "up", "down", "a", "d", "w", "s", "space", "i", "j", "k", "l" };
     static readonly Dictionary<string, double> lastSeen = new Dictionary<string, double>();
     static readonly Dictionary<string, bool> repeating = new Dictionary<string, bool>();
 
@@ -81,7 +83,8 @@ public static class Program
 
     static bool Held(string name, double now)
     {
-        return lastSeen.TryGetValue(name, out double seen) && now - seen < (repeating[name] ? RepeatHold : FirstHold);
+        if (!lastSeen.TryGetValue(name, out double seen)) return false;
+        return now - seen < (repeating[name] ? RepeatHold : heldKeys.Contains(name) ? FirstHold : TapHold);
     }
 
     static float Axis(double now, string negative, string positive)

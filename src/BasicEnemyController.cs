@@ -50,7 +50,6 @@ public class BasicEnemyController : MonoBehaviour, BasicCharacter
         gravity = -20f;
         direction = 0;
         spawnTime = 60f;
-        spawnPoint = null; // Setting the spawn point will need to be done using SetSpawnPoint()
         originalColour = GetComponent<SpriteRenderer>().color;
     }
 

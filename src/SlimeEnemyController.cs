@@ -9,7 +9,7 @@ public class SlimeEnemyController : BasicEnemyController
     {
         base.Start();
         // Starts falling toward the floor; the sign of gravity decides floor or ceiling.
-        gravity = 20f;
+        gravity = -20f;
         gravityDirection = 1f;
     }
 
@@ -38,11 +38,11 @@ public class SlimeEnemyController : BasicEnemyController
         // forth at one threshold.
         if (distanceToPlayerUnsigned < 3.0f)
         {
-            gravity = -20.0f;
+            gravity = 20.0f;
         }
         else if (distanceToPlayerUnsigned > 10.0f)
         {
-            gravity = 20.0f;
+            gravity = -20.0f;
         }
     }
 

@@ -13,9 +13,10 @@ static class Play
     public const float Step = 1 / 30f;
     public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "castle-platformer-tests", "prefs.txt");
 
-    public static void Scene(int index, int seed = 1, bool keepPrefs = false)
+    public static void Scene(int index, int seed = 1, bool keepPrefs = false, bool playing = true)
     {
         Engine.Reset();
+        Application.isPlaying = playing;
         if (!keepPrefs && File.Exists(PrefsFile)) File.Delete(PrefsFile);
         PlayerPrefs.path = PrefsFile;
         UnityEngine.Random.InitState(seed);
@@ -57,12 +58,12 @@ static class Play
         Input.SetAxis("Horizontal", 0);
     }
 
-    /// <summary>Holds the player high above the level at x, out of reach of tiles and pickups.</summary>
-    public static void Hover(float x, int frames)
+    /// <summary>Holds the player at x, by default high above the level, out of reach of tiles and pickups.</summary>
+    public static void Hover(float x, int frames, float y = 25)
     {
         for (int i = 0; i < frames; i++)
         {
-            Find("Player").transform.position = new Vector3(x, 25, 0);
+            Find("Player").transform.position = new Vector3(x, y, 0);
             Frames(1);
         }
     }
@@ -95,10 +96,18 @@ static class Play
         return found;
     }
 
+    /// <summary>A copy of one of the example's prefabs, as a script would make it.</summary>
+    public static GameObject Spawn(string prefab, float x, float y)
+    {
+        return UnityEngine.Object.Instantiate((GameObject)Resources.Load("Prefabs/" + prefab), new Vector3(x, y, 0), Quaternion.identity);
+    }
+
     public static GameObject Find(string name) { return GameObject.Find(name); }
     public static Player Player { get { return Find("Player").GetComponent<Player>(); } }
     public static Vector3 Position(string name) { return Find(name).transform.position; }
     public static string Text(string name) { return Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+    public static string Image(string name) { return Find(name).GetComponent<UnityEngine.UI.Image>().sprite.name; }
+    public static void MovePlayer(float x, float y) { Find("Player").transform.position = new Vector3(x, y, 0); }
 
     public static void NoErrors()
     {
