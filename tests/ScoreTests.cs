@@ -24,4 +24,40 @@ public class ScoreTests
         Assert.Equal(4, RunningPointsOverTwelveUnits());
         Play.NoErrors();
     }
+
+    [Fact]
+    public void ScoresShowSevenDigitsAndNeverGoBelowZero()
+    {
+        Play.Scene(Scenes.Castle);
+        ScoreNumberController.gainScorePoints(42);
+        Assert.Equal("0000042", Play.Text("ScoreNumber"));
+        ScoreNumberController.loseScorePoints(100);
+        Assert.Equal("0000000", Play.Text("ScoreNumber"));
+        Assert.Equal(0, ScoreNumberController.getScoreNumber());
+        ScoreNumberController.gainScorePoints(12345678);
+        Assert.Equal("12345678", Play.Text("ScoreNumber"));
+        HighScoreController.setHighScore(-5);
+        Assert.Equal("0000000", Play.Text("HighScoreNumber"));
+        Assert.Equal(0, HighScoreController.getHighScore());
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TheHighScoreChangesOnlyWhenBeatenAndIsKeptInThePrefsFile()
+    {
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Play.PrefsFile));
+        System.IO.File.WriteAllText(Play.PrefsFile, "High Score=1000\n");
+        Play.Scene(Scenes.Castle, keepPrefs: true);
+        Assert.Equal("0001000", Play.Text("HighScoreNumber"));
+        foreach (int score in new[] { 500, 1500 })
+        {
+            ScoreNumberController.gainScorePoints(score);
+            Play.Player.DecrementHealth(1000);
+            Play.Frames(1);
+            Assert.Equal("0000000", Play.Text("ScoreNumber"));
+        }
+        Assert.Equal("0001500", Play.Text("HighScoreNumber"));
+        Assert.Contains("High Score=1500", System.IO.File.ReadAllText(Play.PrefsFile));
+        Play.NoErrors();
+    }
 }
