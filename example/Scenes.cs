@@ -569,9 +569,12 @@ public static class Scenes
 
         Look(Obj("HealingFountain", -73, -17), "f", 1, 1).gameObject.AddComponent<HealingFountain>();
 
-        Spawner("SlimeSpawner", -68, -17, slime);
+        // The enemies' pen, walled low enough to jump over
+        Column(-70, -17, -15);
+        Column(-58, -17, -15);
+        Spawner("SlimeSpawner", -67, -17, slime);
         Spawner("SnakeSpawner", -64, -17, snake);
-        Spawner("JumpingSpawner", -60, -17, jumping);
+        Spawner("JumpingSpawner", -61, -17, jumping);
         GameObject trap = Enemy<BasicTrap>("BasicTrap", "T");
         BasicTrap trapScript = trap.GetComponent<BasicTrap>();
         trapScript.xStartingPosition = -67;

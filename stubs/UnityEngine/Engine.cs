@@ -42,7 +42,7 @@ namespace UnityEngine
         /// <summary>The project's layer names by index, as its settings would give them.</summary>
         public static readonly string[] LayerNames = new string[32];
 
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
 
         /// <summary>Everything in the loaded scenes, in creation order.</summary>
         public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }

@@ -61,8 +61,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -117,8 +115,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-
         public void SetActive(bool value)
         {
             active = value;
@@ -169,7 +165,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
+        public int value { get { return mask; } }
 
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
@@ -65,7 +65,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
 
         public Transform transform { get { return collider != null ? collider.transform : null; } }
 
@@ -113,7 +112,7 @@ namespace UnityEngine
                 if (Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) && Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax) && tMin < bestT)
                 {
                     bestT = tMin;
-                    best = new RaycastHit2D { collider = c, distance = tMin, point = origin + d * tMin };
+                    best = new RaycastHit2D { collider = c, distance = tMin };
                 }
             }
             return best;

@@ -29,7 +29,7 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
         /// <summary>Each renderer has its own material, as the engine makes one on first use.</summary>
-        public Material material { get { return instance ?? (instance = new Material()); } set { instance = value; } }
+        public Material material { get { return instance ?? (instance = new Material()); } }
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }

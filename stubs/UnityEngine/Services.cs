@@ -47,9 +47,7 @@ namespace UnityEngine
             else set.Remove(name);
         }
 
-        public static bool GetKey(string name) { return keys.Contains(name); }
         public static bool GetKeyDown(string name) { return keys.Contains(name) && !lastKeys.Contains(name); }
-        public static bool GetButton(string name) { return buttons.Contains(name); }
         public static bool GetButtonDown(string name) { return buttons.Contains(name) && !lastButtons.Contains(name); }
         public static bool GetButtonUp(string name) { return !buttons.Contains(name) && lastButtons.Contains(name); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float value) ? value : 0; }

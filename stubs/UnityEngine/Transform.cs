@@ -91,17 +91,8 @@ namespace UnityEngine
             set { localRot = value; Changed(); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRot.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } }
 
         public Vector3 localScale
         {
@@ -109,11 +100,7 @@ namespace UnityEngine
             set { localSc = value; Changed(); }
         }
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         /// <summary>Keeps the world position, rotation and scale, as the engine does by default.</summary>
         public void SetParent(Transform newParent)
