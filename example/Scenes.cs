@@ -93,6 +93,15 @@ public static class Scenes
         return box;
     }
 
+    /// <summary>An object with script T and a trigger box.</summary>
+    static GameObject Trigger<T>(string name, float x, float y, float width, float height) where T : MonoBehaviour, new()
+    {
+        GameObject go = Obj(name, x, y);
+        go.AddComponent<T>();
+        Box(go, width, height, true);
+        return go;
+    }
+
     static SpriteRenderer Look(GameObject go, string character, float width, float height)
     {
         SpriteRenderer ren = go.AddComponent<SpriteRenderer>();
@@ -141,11 +150,13 @@ public static class Scenes
         return label;
     }
 
-    static GameObject Cover(GameObject parent)
+    /// <summary>A door or portal: it fades the screen with a black cover as big as any view.</summary>
+    static GameObject Passage<T>(string name, float x, float y, string character, float width, float height) where T : MonoBehaviour, new()
     {
-        GameObject black = Obj("BlackCover", parent.transform.position.x, parent.transform.position.y, parent);
-        Look(black, " ", 400, 400).color = Color.black;
-        return black;
+        GameObject passage = Trigger<T>(name, x, y, width, height);
+        Look(passage, character, width, height).sortingLayerName = "Foreground";
+        Look(Obj("BlackCover", x, y, passage), " ", 400, 400).color = Color.black;
+        return passage;
     }
     #endregion
 
@@ -191,41 +202,23 @@ public static class Scenes
         snake = Prefab(Enemy<SnakeEnemyController>("SnakeEnemy", "N"));
         jumping = Prefab(Enemy<JumpingEnemyController>("JumpingEnemy", "J"));
 
-        door = Obj("Door", 0, 0);
-        door.AddComponent<RoomTransition>();
-        Box(door, 1.5f, 3, true);
-        Look(door, "D", 1.5f, 3);
-        Cover(door);
-        Prefab(door);
+        door = Prefab(Passage<RoomTransition>("Door", 0, 0, "D", 1.5f, 3));
+        tutortal = Prefab(Passage<TutorialTransition>("Tutortal", 0, 0, "O", 1, 2));
 
-        tutortal = Obj("Tutortal", 0, 0);
-        tutortal.AddComponent<TutorialTransition>();
-        Box(tutortal, 1, 2, true);
-        Look(tutortal, "O", 1, 2).sortingLayerName = "Foreground";
-        Cover(tutortal);
-        Prefab(tutortal);
-
-        endOfPlatform = Obj("EndOfPlatform", 0, 0);
-        endOfPlatform.AddComponent<InformEnemyOfEndOfPlatform>();
-        Box(endOfPlatform, 0.2f, 40, true).offset = new Vector2(0, 20);
+        endOfPlatform = Trigger<InformEnemyOfEndOfPlatform>("EndOfPlatform", 0, 0, 0.2f, 40);
+        endOfPlatform.GetComponent<BoxCollider2D>().offset = new Vector2(0, 20);
         Prefab(endOfPlatform);
 
-        wallOfDeath = Obj("WallOfDeath", 0, 0);
-        wallOfDeath.AddComponent<WallOfDeath>();
-        Box(wallOfDeath, 2, 60, true);
+        wallOfDeath = Trigger<WallOfDeath>("WallOfDeath", 0, 0, 2, 60);
         wallOfDeath.AddComponent<Rigidbody2D>();
         Look(wallOfDeath, "|", 2, 60);
         Prefab(wallOfDeath);
 
-        worldTrigger = Obj("TriggerWorldBuilding", 0, 0);
-        worldTrigger.AddComponent<WorldBuildingTrigger>();
-        Box(worldTrigger, 1, 40, true).offset = new Vector2(0, 10);
+        worldTrigger = Trigger<WorldBuildingTrigger>("TriggerWorldBuilding", 0, 0, 1, 40);
+        worldTrigger.GetComponent<BoxCollider2D>().offset = new Vector2(0, 10);
         Prefab(worldTrigger);
 
-        fallingDeath = Obj("FallingDeath", 0, 0);
-        fallingDeath.AddComponent<FallingDeath>();
-        Box(fallingDeath, SectionUnit + 2, 2, true);
-        Prefab(fallingDeath);
+        fallingDeath = Prefab(Trigger<FallingDeath>("FallingDeath", 0, 0, SectionUnit + 2, 2));
 
         // One power-up per ability slot; slot 0, the basic attack, is never placed
         powerUps = new GameObject[10];
@@ -389,9 +382,7 @@ public static class Scenes
         Row(5, 17, -5);
         Column(-17, -4, 8);
         Column(17, -4, 8);
-        GameObject pit = Obj("Pit", 3, -9);
-        pit.AddComponent<FallingDeath>();
-        Box(pit, 5, 2, true);
+        Trigger<FallingDeath>("Pit", 3, -9, 5, 2);
         // Made before the player, so it sees a fall in the same frame as the player does
         Obj("RespawnPlayer", -13, -3.6f).AddComponent<RespawnPlayer>();
         BuildPlayer(-13, -3.6f);
@@ -534,11 +525,7 @@ public static class Scenes
         Column(-88, -17, -1);
         Column(-54, -17, -1);
 
-        GameObject portal = Obj("Tutortal", -87, -16.5f);
-        portal.AddComponent<TutorialTransition>();
-        Box(portal, 1, 2, true);
-        Look(portal, "O", 1, 2).sortingLayerName = "Foreground";
-        Cover(portal);
+        Passage<TutorialTransition>("Tutortal", -87, -16.5f, "O", 1, 2);
 
         GameObject crow = Obj("Crow", -80, -13);
         crow.layer = CrowLayer;
@@ -551,10 +538,7 @@ public static class Scenes
         Box(crow, 1, 1, true);
         Look(crow, "C", 1, 1);
         crow.AddComponent<Animator>();
-        GameObject talk = Obj("TextTrigger", -80, -16, crow);
-        talk.layer = 0;
-        talk.AddComponent<TextTriggerController>();
-        Box(talk, 3, 3, true);
+        Trigger<TextTriggerController>("TextTrigger", -80, -16, 3, 3).transform.SetParent(crow.transform);
 
         GameObject sign = Obj("Sign", -76, -16.5f);
         SignController signController = sign.AddComponent<SignController>();
@@ -582,11 +566,7 @@ public static class Scenes
         trapScript.xPatrolArea = 4;
         trap.transform.position = new Vector3(-67, -11, 0);
 
-        GameObject startDoor = Obj("Door", -56, -16);
-        startDoor.AddComponent<RoomTransition>();
-        Box(startDoor, 1.5f, 3, true);
-        Look(startDoor, "D", 1.5f, 3);
-        Cover(startDoor);
+        Passage<RoomTransition>("Door", -56, -16, "D", 1.5f, 3);
     }
 
     static void Spawner(string name, float x, float y, GameObject enemy)
@@ -611,11 +591,9 @@ public static class Scenes
         PowerUp("FireballTut", -138, -16.5f, "F").AddComponent<FireballTut>().getPowerUpScore = 250;
         PowerUp("YouCanFlyTut", -130, -16.5f, "V").AddComponent<YouCanFlyTut>().getPowerUpScore = 250;
 
-        GameObject pit = Obj("ExitPit", -109, -19.5f);
-        ExitPitScript exit = pit.AddComponent<ExitPitScript>();
+        ExitPitScript exit = Trigger<ExitPitScript>("ExitPit", -109, -19.5f, 3, 1).GetComponent<ExitPitScript>();
         exit.reentryTransform = Obj("TutorialReentry", -84, -16.6f).transform;
         exit.audioSource = music;
-        Box(pit, 3, 1, true);
     }
     #endregion
 }
