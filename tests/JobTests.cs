@@ -274,7 +274,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_WingsAddAJumpAndComeBackInTheTutorial()
+    public void Job10_WingsAddAJumpHealthAddsTwentyAndTheTutorialsComeBack()
     {
         Play.Scene(Scenes.Castle);
         Vector3 wings = Play.Position("YouCanFlyTut");
@@ -291,6 +291,17 @@ public class JobTests
         Assert.False(pickup.enabled);
         Play.Seconds(0.6f);
         Assert.True(pickup.enabled);
+
+        // Health pickups, as a level places them: 20 each, up to the maximum
+        Play.Player.DecrementHealth(30);
+        Play.Spawn("Health3", wings.x + 6, Floor);
+        Play.Frames(2);
+        Assert.Equal(90, Play.Player.playerHealth);
+        Assert.Equal("90", Play.Text("HealthText"));
+        Play.Spawn("Health5", wings.x + 6, Floor);
+        Play.Frames(2);
+        Assert.Equal(100, Play.Player.playerHealth);
+        Assert.Equal("0000750", Play.Text("ScoreNumber"));
         Play.NoErrors();
     }
 
