@@ -2,7 +2,6 @@
 // the objects, sends messages by name, runs coroutines, Invokes and frames, and loads scenes.
 // Written for this project; the example and the tests call the public members here.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
