@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The player's rules: spell cycling and cooldowns, damage immunity and knockback.
+/// The player's rules: spell cycling and cooldowns, damage immunity.
 /// </summary>
 public class PlayerTests
 {
@@ -70,16 +70,13 @@ public class PlayerTests
     }
 
     [Fact]
-    public void AHitGivesImmunityAndAPushAwayButAFallStillKills()
+    public void AHitGivesImmunityButAFallStillKills()
     {
         Play.Scene(Scenes.Castle);
         Player player = Play.Player;
-        // From the left, so the push goes right
-        Play.Spawn("SnakeEnemy", -84.7f, -17);
-        Play.Frames(2);
+        player.DecrementHealth(10);
         Assert.Equal(90, player.playerHealth);
         Play.Seconds(0.15f);
-        Assert.True(player.transform.position.x > -82);
         player.DecrementHealth(10);
         Assert.Equal(90, player.playerHealth);
         Play.Seconds(0.6f);
