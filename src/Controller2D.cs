@@ -68,8 +68,6 @@ public class Controller2D : MonoBehaviour
     public void CalculateRaySpacing()
     {
         Bounds bounds = InnerBounds();
-        horizontalRayCount = Mathf.Max(2, horizontalRayCount);
-        verticalRayCount = Mathf.Max(2, verticalRayCount);
         horizontalRaySpacing = bounds.size.y / (horizontalRayCount - 1);
         verticalRaySpacing = bounds.size.x / (verticalRayCount - 1);
     }

@@ -26,8 +26,8 @@ public class RunningPoints : MonoBehaviour {
 			topXPosition = xPosition;
 			// Higher levels fill the counter faster, by currentLevel per new unit.
 			counter = counter + currentLevel;
-			// A point each time the counter fills; what is left over counts toward the next.
-			while (counter >= INCREASE_POINT_NUM){
+			// A point when the counter fills; what is left over counts toward the next one.
+			if (counter >= INCREASE_POINT_NUM){
 				ScoreNumberController.increasePoints();
 				counter = counter - INCREASE_POINT_NUM;
 			}

@@ -38,11 +38,11 @@ public class SlimeEnemyController : BasicEnemyController
         // forth at one threshold.
         if (distanceToPlayerUnsigned < 3.0f)
         {
-            gravity = 20.0f;
+            gravity = -20.0f;
         }
         else if (distanceToPlayerUnsigned > 10.0f)
         {
-            gravity = -20.0f;
+            gravity = 20.0f;
         }
     }
 

@@ -44,15 +44,16 @@ public class EnemyTests
     }
 
     [Fact]
-    public void GroundEnemiesChaseHopAndTheSlimeTakesToTheRoofWhenThePlayerIsNear()
+    public void GroundEnemiesChaseHopAndTheSlimeDropsFromTheRoofWhenThePlayerIsNear()
     {
         Play.Scene(Scenes.Castle);
-        Play.Seconds(1);
         Transform slime = Play.Find("SlimeSpawner").GetComponent<SpawnEnemy>().enemy.transform;
         Transform snake = Play.Find("SnakeSpawner").GetComponent<SpawnEnemy>().enemy.transform;
         Transform jumper = Play.Find("JumpingSpawner").GetComponent<SpawnEnemy>().enemy.transform;
-        Assert.Equal(-17.05f, slime.position.y, 0.05f);
         float snakeX = snake.position.x;
+        Play.Seconds(2);
+        Assert.True(snake.position.x < snakeX - 1);
+        Assert.Equal(-0.95f, slime.position.y, 0.05f);
         float low = jumper.position.y, high = low;
         Play.MovePlayer(slime.position.x - 2, -16.6f);
         for (int i = 0; i < 45; i++)
@@ -61,12 +62,11 @@ public class EnemyTests
             low = Mathf.Min(low, jumper.position.y);
             high = Mathf.Max(high, jumper.position.y);
         }
-        Assert.Equal(-0.95f, slime.position.y, 0.05f);
-        Assert.True(snake.position.x < snakeX - 1);
-        Assert.True(high - low > 1);
-        Play.MovePlayer(slime.position.x - 15, -16.6f);
-        Play.Seconds(3);
         Assert.Equal(-17.05f, slime.position.y, 0.05f);
+        Assert.True(high - low > 1);
+        Play.MovePlayer(slime.position.x - 12, -16.6f);
+        Play.Seconds(3);
+        Assert.Equal(-0.95f, slime.position.y, 0.05f);
         Play.NoErrors();
     }
 
