@@ -27,6 +27,7 @@ public class HealingFountain : MonoBehaviour {
             {
                 player.GetComponent<Player>().playerHealth = player.GetComponent<Player>().playerMaxHealth;
             }
+            player.GetComponent<Player>().modifyHealthHUD.Invoke();
         }
     }
 }

@@ -523,6 +523,7 @@ public class JobTests
         Assert.Equal(65, player.playerHealth);
         Play.Frames(10);
         Assert.Equal(100, player.playerHealth);
+        Assert.Equal("100", Play.Text("HealthText"));
         Play.NoErrors();
     }
 
