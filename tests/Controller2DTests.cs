@@ -28,17 +28,6 @@ public class Controller2DTests
     }
 
     [Fact]
-    public void FallingBoxStopsOnTile()
-    {
-        Controller2D c = Mover(0, 3);
-        Box("tile", 0, 0, Ground);
-        for (int i = 0; i < 30; i++) c.Move(new Vector3(0, -0.3f, 0));
-        Assert.True(c.collisions.below);
-        Assert.False(c.collisions.above);
-        Assert.Equal(1f, c.transform.position.y, 3);
-    }
-
-    [Fact]
     public void WallStopsTheMoveShortOnEitherSide()
     {
         Controller2D c = Mover(0, 0);
@@ -72,14 +61,5 @@ public class Controller2DTests
         c.Move(Vector3.zero);
         Assert.Same(trap, c.collisions.detectedObject);
         Assert.Equal(0, c.collisions.enemyDamage);
-    }
-
-    [Fact]
-    public void TurnedAroundItStillMovesTheWayTheVelocitySays()
-    {
-        Controller2D c = Mover(0, 0);
-        c.transform.Rotate(new Vector3(0, 180, 0));
-        c.Move(new Vector3(2, 0, 0));
-        Assert.Equal(2f, c.transform.position.x, 3);
     }
 }

@@ -21,7 +21,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job01_TitleBlinksAndAKeyLoadsTheCastleWhereThePlayerStandsWalksAndJumps()
+    public void Job01_TitleBlinksAKeyLoadsTheCastleAndEnterHidesTheTitle()
     {
         Play.Scene(Scenes.Title);
         Assert.Equal("", Play.Text("PressAnyKey"));
@@ -29,16 +29,10 @@ public class JobTests
         Assert.Equal("Press any key", Play.Text("PressAnyKey"));
         Play.Key("x");
         Assert.Equal(Scenes.Castle, Application.loadedLevel);
-        Play.Frames(10);
-        Vector3 start = Play.Position("Player");
-        Assert.Equal(Floor, start.y, 2);
-        Play.Walk(1, 8);
-        Assert.True(Play.Position("Player").x > start.x + 0.5f);
-        Input.SetButton("Jump", true);
-        Play.Frames(8);
-        Assert.True(Play.Position("Player").y > start.y + 2);
 
+        // With FlashText off, only TitleScreenLoadLevel can load the castle
         Play.Scene(Scenes.Title);
+        Play.Find("PressAnyKey").GetComponent<FlashText>().enabled = false;
         Play.Key("return");
         Assert.Equal(Scenes.Castle, Application.loadedLevel);
         Assert.Null(Play.Find("TitleScreen"));

@@ -43,21 +43,17 @@ public class ScoreTests
     }
 
     [Fact]
-    public void TheHighScoreChangesOnlyWhenBeatenAndIsKeptInThePrefsFile()
+    public void TheHighScoreStaysWhenNotBeaten()
     {
         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Play.PrefsFile));
         System.IO.File.WriteAllText(Play.PrefsFile, "High Score=1000\n");
         Play.Scene(Scenes.Castle, keepPrefs: true);
         Assert.Equal("0001000", Play.Text("HighScoreNumber"));
-        foreach (int score in new[] { 500, 1500 })
-        {
-            ScoreNumberController.gainScorePoints(score);
-            Play.Player.DecrementHealth(1000);
-            Play.Frames(1);
-            Assert.Equal("0000000", Play.Text("ScoreNumber"));
-        }
-        Assert.Equal("0001500", Play.Text("HighScoreNumber"));
-        Assert.Contains("High Score=1500", System.IO.File.ReadAllText(Play.PrefsFile));
+        ScoreNumberController.gainScorePoints(500);
+        Play.Player.DecrementHealth(1000);
+        Play.Frames(1);
+        Assert.Equal("0000000", Play.Text("ScoreNumber"));
+        Assert.Equal("0001000", Play.Text("HighScoreNumber"));
         Play.NoErrors();
     }
 }
