@@ -27,22 +27,18 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name; }
 
-        /// <summary>Clones a GameObject (with its children and components) or a component's GameObject.</summary>
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        /// <summary>Clones a GameObject with its children and components.</summary>
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Engine.Clone(source, position, rotation);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return Engine.Clone(original, position, rotation);
         }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.ScheduleDestroy(obj, t); }
 
-        public static void DontDestroyOnLoad(Object target)
+        public static void DontDestroyOnLoad(GameObject go)
         {
-            GameObject go = target as GameObject ?? (target as Component).gameObject;
             // As in the engine, only a root object (with its children) can be kept.
             if (go.transform.parent == null)
             {
@@ -104,15 +100,6 @@ namespace UnityEngine
                 if (c is T found && !c.destroyed) return found;
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            }
-            return null;
         }
 
         public void SetActive(bool value)
@@ -213,9 +200,7 @@ namespace UnityEngine
         internal bool stopped;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 

@@ -30,8 +30,6 @@ namespace UnityEngine
 
         /// <summary>Each renderer has its own material, as the engine makes one on first use.</summary>
         public Material material { get { return instance ?? (instance = new Material()); } }
-
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class SpriteRenderer : Renderer
@@ -44,7 +42,7 @@ namespace UnityEngine
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component, IEnumerable
     {
@@ -143,7 +143,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position = position + (relativeTo == Space.World ? translation : rotation * translation);
+            position = position + translation;
         }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
