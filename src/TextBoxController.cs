@@ -34,6 +34,9 @@ public class TextBoxController : MonoBehaviour
     /// </summary>
     public void HandleTextBoxEvent(string[] message, int portrait, bool disableControl, bool type)
     {
+        // A new event replaces what is showing: its typing, its timer and its place in the list.
+        Deactivate();
+        CancelInvoke("SkipToNextText");
         disablePlayerControl = disableControl;
         exampleText = message;
         Activate();
@@ -47,8 +50,7 @@ public class TextBoxController : MonoBehaviour
         }
         else
         {
-            // Any other value leaves curPortrait as before, and it must be set or AnimatePortrait
-            // throws.
+            // Any other value leaves curPortrait as before (the normal crow at first).
             SetTextTransformForNoPortrait();
         }
 
@@ -99,6 +101,7 @@ public class TextBoxController : MonoBehaviour
             children[i] = transform.GetChild(i).gameObject;
         }
 
+        curPortrait = crowPortrait;
         // Run in Awake so the box is hidden before anything can raise an event on it.
         Deactivate();
     }
@@ -186,8 +189,8 @@ public class TextBoxController : MonoBehaviour
         while (textIsTyping)
         {
             ++portraitIndex;
-            // Wraps back to the first frame.
-            if (portraitIndex == curPortrait.Length)
+            // Wraps back to the first frame, also when a portrait with fewer frames came in.
+            if (portraitIndex >= curPortrait.Length)
             {
                 portraitIndex = 0;
             }

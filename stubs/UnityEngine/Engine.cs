@@ -201,9 +201,9 @@ namespace UnityEngine
         {
             foreach (Invocation i in invokes.ToArray())
             {
-                if (i.owner.destroyed || Time.time >= i.at)
+                // Removing fails for one that an earlier Invoke cancelled
+                if ((i.owner.destroyed || Time.time >= i.at) && invokes.Remove(i))
                 {
-                    invokes.Remove(i);
                     if (!i.owner.destroyed) Call(i.owner, i.method);
                 }
             }

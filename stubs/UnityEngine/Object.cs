@@ -241,5 +241,10 @@ namespace UnityEngine
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
+        }
     }
 }
