@@ -265,9 +265,9 @@ public class MapGeneration : MonoBehaviour {
 			
 			enemy = trapsAndEnemies.getEnemy();
 		
-			// The trigger goes at the start of the second section of this run, and only while more
-			// than three sections remain, so later runs start when the player walks into it.
-			if (i == 1 && (sectionsBuilt + 3) < sectionsToBuild) {
+			// The trigger goes at the start of the second section of this run, and only while this
+			// run will not reach sectionsToBuild, so later runs start when the player walks into it.
+			if (i == 1 && (sectionsBuilt + sectionsBuiltPerRun - 1) < sectionsToBuild) {
 				//spawn in a gameobject that will tell next world to create, so build only invokes when player is about to enter the next level.
 				GameObject triggerMoreWorldCreation = Instantiate( triggerWorldBuilding, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity) as GameObject;
 				triggerMoreWorldCreation.transform.SetParent(transform);
