@@ -257,7 +257,8 @@ public static class Scenes
         T shot = go.AddComponent<T>();
         shot.ObstacleCollideLayer = 1 << Ground;
         shot.EnemyCollideLayer = 1 << EnemyLayer;
-        shot.projectileHitDistance = 0.4f;
+        // Short of the floor when shot straight ahead by a player standing on it
+        shot.projectileHitDistance = 0.3f;
         shot.projectileSpeed = 18;
         shot.projectileDamage = damage;
         shot.range = 14;

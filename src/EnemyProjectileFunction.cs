@@ -49,12 +49,11 @@ public class EnemyProjectileFunction : MonoBehaviour {
 		angleOfRotation = originalAngleOfRotation;
 		//handle checking for hit enemy and hit world
 		for (int i = 0; i < 4 && (!hitEnemy && !hitWorld) ; i++) {
-			//next position
-			float x = transform.position.x + Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed;
-			float y = transform.position.y + Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed;
+			//step to the next position
+			float x = Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed;
+			float y = Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed;
 			
-			// dir is the position of the next step, not an offset, so the ray direction depends on
-			// where the projectile is in the world.
+			// dir is the step itself, so the ray points along the heading wherever the projectile is.
 			Vector2 dir = new Vector2(x,y);
 			
 			//perform checks

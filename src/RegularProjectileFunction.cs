@@ -100,8 +100,8 @@ public class RegularProjectileFunction : MonoBehaviour {
                 break;
             }
             //Cast rays in four directions, turning 90 degrees each loop
-            Vector2 temp = new Vector2(transform.position.x + Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed,
-                                       transform.position.y + Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
+            Vector2 temp = new Vector2(Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed,
+                                       Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
 
             //Check for a hit with obstacles
             hitWorld = Physics2D.Raycast(transform.position, temp, projectileHitDistance, (int)ObstacleCollideLayer);
