@@ -92,6 +92,15 @@ public class EnemyTests
         Play.Seconds(2.2f);
         Assert.Equal(health - 10, Play.Player.playerHealth);
         Assert.Equal(Play.Find("ProjectileParent").transform, Play.All<EnemyProjectileFunction>()[0].transform.parent);
+
+        // A shot that passes just over the player's head hits it too
+        Object.Destroy(shooter.gameObject);
+        Play.Seconds(1);
+        health = Play.Player.playerHealth;
+        GameObject shot = Object.Instantiate(shooter.projectile, Play.Position("Player") + new Vector3(-6, 1.2f, 0), Quaternion.identity);
+        shot.GetComponent<EnemyProjectileFunction>().InitializeProjectile(7);
+        Play.Seconds(1.5f);
+        Assert.Equal(health - 10, Play.Player.playerHealth);
         Play.NoErrors();
     }
 

@@ -137,6 +137,16 @@ public class JobTests
         Play.Press("Fire1");
         Play.Seconds(0.6f);
         Assert.Empty(Play.All<RegularProjectileFunction>());
+
+        // Straight ahead, just under a flying enemy: the shot's upward ray finds it
+        Object.Destroy(snake);
+        GameObject ram = Play.Spawn("RammingEnemy", -78, -16.5f);
+        ram.GetComponent<BasicEnemyController>().moveSpeed = 0;
+        Input.SetAxis("AimHorizontal", 1);
+        Play.Frames(1);
+        Play.Press("Fire1");
+        Play.Seconds(0.6f);
+        Assert.Equal(70, ram.GetComponent<BasicEnemyController>().enemyHealth);
         Play.NoErrors();
     }
 
@@ -236,10 +246,14 @@ public class JobTests
         Assert.Equal(8 * Scenes.SectionUnit + 5, door.x);
         Assert.Equal(8 * Scenes.SectionUnit - 9.5f, Play.Find("RealCam").GetComponent<SmoothFollowCamera2D>().maxX);
 
+        // Two sections a run: each run that falls short of the level's length leaves a trigger
+        map.sectionsBuiltPerRun = 2;
         Play.NextLevel();
         Assert.Equal(2, map.GetDifficultyLevel());
         Assert.Equal("0001000", Play.Text("ScoreNumber"));
-        Assert.Equal(5, Play.All<CreateWorldSection>().Count);
+        Assert.Equal(3, Play.All<CreateWorldSection>().Count);
+        Play.BuildWholeLevel();
+        Assert.NotNull(Play.Find("Door"));
         Play.NoErrors();
     }
 
@@ -364,6 +378,12 @@ public class JobTests
     public void Job13_TheCrowTalksAndScoldsAndThePortalLeadsToThePracticeRoom()
     {
         Play.Scene(Scenes.Castle);
+        // A shot at the crow just before: the speech replaces the angry line, and its timer too
+        PointAt(-80, -12.6f);
+        Play.Seconds(0.5f);
+        Play.Press("Fire1");
+        Play.Seconds(1.2f);
+        Assert.Equal("angry crow", Play.Image("Portrait").Substring(0, 10));
         Play.Walk(1, 12);
         Play.Frames(5);
         string first = "Oh, hey look. Another wizard. This castle's weird. You won't stand a chance in here without my help.";
@@ -375,6 +395,7 @@ public class JobTests
         float x = Play.Position("Player").x;
         Play.Walk(1, 10);
         Assert.Equal(x, Play.Position("Player").x);
+        Play.Seconds(2);
         Play.Key("x");
         Assert.Equal(first, Play.Text("Text"));
         Play.Key("x");
