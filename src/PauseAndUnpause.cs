@@ -8,10 +8,18 @@ public class PauseAndUnpause : MonoBehaviour
 
     public float timeScale = 0.0f;
     public GameObject pauseMenu;
+    private static PauseAndUnpause instance;
 
     void Start()
     {
-        // Kept across scene loads, so one instance serves every level.
+        // Kept across scene loads, so one instance serves every level; the copy that comes with
+        // loading the first scene again removes itself.
+        if (instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(transform.gameObject);
     }
 

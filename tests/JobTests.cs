@@ -488,6 +488,14 @@ public class JobTests
         Play.Key("escape");
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Play.Find("EscapeMenu"));
+
+        // Back to the title from the game over screen and into the game again: one Escape handler
+        Application.LoadLevel(Scenes.GameOverScene);
+        Play.Frames(1);
+        Play.Key("return");
+        Play.Key("x");
+        Play.Key("escape");
+        Assert.Equal(0f, Time.timeScale);
         Play.NoErrors();
     }
 
