@@ -1,6 +1,5 @@
 using UnityEngine;
 
-[RequireComponent(typeof(Abilities))]
 public class Aim : MonoBehaviour
 {
     public float floatRadius;

@@ -20,7 +20,11 @@ public class TitleScreenLoadLevel : MonoBehaviour
     {
         if (Input.GetKeyDown("enter") || Input.GetKeyDown("return"))
         {
-            titleScreen.SetActive(false);
+            // The title screen went with the first scene; later scenes only load the next one.
+            if (titleScreen != null)
+            {
+                titleScreen.SetActive(false);
+            }
             Application.LoadLevel(Application.loadedLevel + 1);
         }
     }
