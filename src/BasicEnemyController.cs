@@ -123,6 +123,10 @@ public class BasicEnemyController : MonoBehaviour, BasicCharacter
     }
 
     public void DecrementHealth(int damage) {
+        // Already killed this frame (Destroy waits for the frame's end): not counted again.
+        if (enemyHealth <= 0) {
+            return;
+        }
         enemyHealth -= damage;
         // At zero or below: the spawn point is told to respawn after spawnTime, the kill is
         // counted, and points are given unless the death was marked as from a wall.

@@ -56,9 +56,8 @@ public class BasicTrap : BasicEnemyController {
         yStartingPosition = transform.position.y;
 
         //If the trap is not moving
-        if (xPatrolArea == yPatrolArea)
+        if (xPatrolArea == 0 && yPatrolArea == 0)
         {   //Make it move vertically so animations still display properly
-            // Equal areas, including both zero, get one extra unit of vertical travel.
             this.yPatrolArea++;
         }
     }

@@ -37,6 +37,10 @@ public class BasicWalkingEnemy : BasicEnemyController, PGCableEnemy
                 // A guard with z below 90 or above 270 pushes the enemy right, any other angle
                 // left; this also ends a stop.
                 direction = ((collisionObject.transform.eulerAngles.z < 90f || collisionObject.transform.eulerAngles.z > 270f) ? 1 : -1);
+                // The sprite turns to match, so facing and direction stay in step.
+                if ((direction == 1) != facingRight) {
+                    Flip();
+                }
                 moveSpeed = originalSpeed;
                 timeOfLastDirectionChange = Time.time;
             }

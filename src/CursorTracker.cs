@@ -84,7 +84,8 @@ public class CursorTracker : MonoBehaviour
         widthRatio = ((float)(Screen.width)) / ((float)(560));
         ratioX = Mathf.Floor(widthRatio);
 
-        ratio = Mathf.Min(ratioX, ratioY);
+        // A window smaller than 560x320 keeps the native scale.
+        ratio = Mathf.Max(1, Mathf.Min(ratioX, ratioY));
 
         curRes = nativeRes * ratio;
     }

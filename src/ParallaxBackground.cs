@@ -22,6 +22,12 @@ public class ParallaxBackground : MonoBehaviour
         SetLayers();      
     }
 
+    void OnDestroy()
+    {
+        if(parallaxCamera != null)
+            parallaxCamera.onCameraTranslate -= Move;
+    }
+
     void SetLayers()
     {
         parallaxLayers.Clear();

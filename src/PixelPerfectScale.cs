@@ -28,8 +28,9 @@ public class PixelPerfectScale : MonoBehaviour
         ratioX = Mathf.Floor((float)widthRatio);
 
         // Largest whole multiple of 560x320 that fits the screen: at 1920x1080 the ratio is 3 and
-        // the scale becomes 105x60. It is recomputed every frame, so a resize applies at once.
-        ratio = Mathf.Min((float)ratioX, (float)ratioY);
+        // the scale becomes 105x60 (a smaller screen keeps 1). It is recomputed every frame, so a
+        // resize applies at once.
+        ratio = Mathf.Max(1, Mathf.Min((float)ratioX, (float)ratioY));
 
         transform.localScale = nativeSize * (float)ratio;
 

@@ -238,7 +238,11 @@ namespace UnityEngine
             foreach (Transform child in go.transform) DestroyNow(child.gameObject);
             go.transform.Detach();
             go.destroyed = true;
-            foreach (Component c in go.components) c.destroyed = true;
+            foreach (Component c in go.components)
+            {
+                if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b, "OnDestroy");
+                c.destroyed = true;
+            }
         }
 
         static void RemoveComponent(Component c)
