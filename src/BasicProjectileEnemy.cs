@@ -69,7 +69,7 @@ public class BasicProjectileEnemy : BasicEnemyController, PGCableEnemy
                 GameObject collisionObject = controller.collisions.detectedObject;
                 // Touching a Guard sends it along the guard's z rotation and restarts the
                 // direction timer.
-                if (collisionObject != null && collisionObject.gameObject.tag.Equals("Guard")) {
+                if (collisionObject != null && collisionObject.tag.Equals("Guard")) {
                     angleOfMovement = collisionObject.transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
                     timeOfLastDirectionChange = Time.time;
                 }
@@ -87,7 +87,7 @@ public class BasicProjectileEnemy : BasicEnemyController, PGCableEnemy
         {
             // Angle to the player in degrees, with up to ±randomAngleVariation of spread added.
             float rotationZ = Mathf.Atan2(player.transform.position.y - transform.position.y, player.transform.position.x - transform.position.x) * Mathf.Rad2Deg;
-            GameObject bullet = Instantiate(projectile, transform.position, Quaternion.Euler(0, 0, rotationZ + Random.Range(-randomAngleVariation, randomAngleVariation))) as GameObject;
+            GameObject bullet = Instantiate(projectile, transform.position, Quaternion.Euler(0, 0, rotationZ + Random.Range(-randomAngleVariation, randomAngleVariation)));
             bullet.GetComponent<EnemyProjectileFunction>().InitializeProjectile(projectileSpeed);
             // Needs a scene object named ProjectileParent, looked up in Start.
             bullet.transform.SetParent(projectileParent.transform); // Set the new projectile's parent to the defined projectile parent.

@@ -46,7 +46,7 @@ public class BasicRammingEnemy : BasicEnemyController, PGCableEnemy
             }
             else if (controller.collisions.enemy) {
                 GameObject collisionObject = controller.collisions.detectedObject;
-                if (collisionObject != null && collisionObject.gameObject.tag.Equals("Guard")) {
+                if (collisionObject != null && collisionObject.tag.Equals("Guard")) {
                     angleOfMovement = collisionObject.transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
                     timeOfLastDirectionChange = Time.time;
                 }

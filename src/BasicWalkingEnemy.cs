@@ -33,7 +33,7 @@ public class BasicWalkingEnemy : BasicEnemyController, PGCableEnemy
         if (controller.collisions.enemy) {
             GameObject collisionObject = controller.collisions.detectedObject;
 
-            if (collisionObject != null && collisionObject.gameObject.tag.Equals("Guard")) {
+            if (collisionObject != null && collisionObject.tag.Equals("Guard")) {
                 // A guard with z below 90 or above 270 pushes the enemy right, any other angle
                 // left; this also ends a stop.
                 direction = ((collisionObject.transform.eulerAngles.z < 90f || collisionObject.transform.eulerAngles.z > 270f) ? 1 : -1);

@@ -184,12 +184,12 @@ public class CreateWorldSection : MonoBehaviour
             // side's height row.
             if (sectionGeneration[x, (heightsOfSection[x] - minHeight)] == 0)
             {
-                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x - 0.5f, minHeight - 0.5f), Quaternion.identity) as GameObject;
+                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x - 0.5f, minHeight - 0.5f), Quaternion.identity);
                 iceShelf.transform.SetParent(transform);
             }
             else if (sectionGeneration[x, (heightsOfSection[x] - minHeight)] == 2)
             {
-                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x + 0.5f, minHeight - 0.5f), Quaternion.identity) as GameObject;
+                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x + 0.5f, minHeight - 0.5f), Quaternion.identity);
                 iceShelf.transform.SetParent(transform);
             }
         }
@@ -221,14 +221,14 @@ public class CreateWorldSection : MonoBehaviour
             {
                 if (sectionGeneration[x, y] > -1)
                 {
-                    var block = Instantiate(tileSet[sectionGeneration[x, y]], transform.position + new Vector3(x, y + minHeight), Quaternion.identity) as GameObject;
+                    var block = Instantiate(tileSet[sectionGeneration[x, y]], transform.position + new Vector3(x, y + minHeight), Quaternion.identity);
                     block.transform.SetParent(transform);
                 }
                 else if(sectionGeneration[x,y] == -2)
                 {
                     // Enemy prefab must carry PGCableEnemy, or GetComponent returns null and the
                     // next line throws.
-                    var enemyClass = Instantiate(enemy, transform.position + new Vector3(x, y + minHeight), Quaternion.identity) as GameObject;
+                    var enemyClass = Instantiate(enemy, transform.position + new Vector3(x, y + minHeight), Quaternion.identity);
                     enemyClass.transform.SetParent(transform);
                     enemyClass.GetComponent<PGCableEnemy>().InitializeEnemy(difficultyLevel, minHeight, maxRoofHeight);
                 }
@@ -697,7 +697,7 @@ public class CreateWorldSection : MonoBehaviour
                     // Requires open space two rows above the ground, where the power-up is placed.
                     if (!powerUpsAvailable[powerUpChosen] && sectionGeneration[locationToSpawn, heightsOfSection[locationToSpawn] - minHeight + 2] == -1)
                     {
-                        var powerUpToGenerate = Instantiate(powerUps[powerUpChosen], transform.position + new Vector3(locationToSpawn, heightsOfSection[locationToSpawn] + 2, 0), Quaternion.identity) as GameObject;
+                        var powerUpToGenerate = Instantiate(powerUps[powerUpChosen], transform.position + new Vector3(locationToSpawn, heightsOfSection[locationToSpawn] + 2, 0), Quaternion.identity);
                         powerUpToGenerate.transform.SetParent(transform);
                         powerUpsAvailable[powerUpChosen] = true;
                     }

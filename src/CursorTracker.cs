@@ -78,10 +78,10 @@ public class CursorTracker : MonoBehaviour
 
     private void CalculateRealResolution () {
     
-        heightRatio = ((float)(Screen.height)) / ((float)(320));
+        heightRatio = Screen.height / nativeRes.y;
         ratioY = Mathf.Floor(heightRatio);
 
-        widthRatio = ((float)(Screen.width)) / ((float)(560));
+        widthRatio = Screen.width / nativeRes.x;
         ratioX = Mathf.Floor(widthRatio);
 
         // A window smaller than 560x320 keeps the native scale.

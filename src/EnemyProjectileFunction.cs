@@ -23,7 +23,7 @@ public class EnemyProjectileFunction : MonoBehaviour {
 		//initialize starting position
 		originalAngleOfRotation = transform.localEulerAngles.z;
 		angleOfRotation = originalAngleOfRotation;
-		startPosition = (Vector2)transform.position;
+		startPosition = transform.position;
 	}
 	
 	/**

@@ -153,7 +153,7 @@ public class MapGeneration : MonoBehaviour {
 	 * that way it doesnt jump to create a world
 	 * */
 	void CreateLevelBeginning() {
-		GameObject newSection = Instantiate( emptyWorldSection, transform.position, Quaternion.identity) as GameObject;
+		GameObject newSection = Instantiate( emptyWorldSection, transform.position, Quaternion.identity);
 		newSection.transform.SetParent(transform);
 		
 		CreateWorldSection sectionBuilder = newSection.GetComponent<CreateWorldSection>();
@@ -163,10 +163,10 @@ public class MapGeneration : MonoBehaviour {
 		heightOfLastSection = sectionBuilder.GetEndingHeight();
 		heightOfLastRoof = sectionBuilder.GetEndingRoofHeight();
 		
-		GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(-backgroundUnit/2 - 1, 3.5f, 0), Quaternion.identity) as GameObject;
+		GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(-backgroundUnit/2 - 1, 3.5f, 0), Quaternion.identity);
 		newBackground.transform.SetParent(sectionBuilder.transform);
 		
-		GameObject newDeathReboot = Instantiate(FallingDeath, transform.position + new Vector3(-sectionUnit/2 + 1, -8.0f, 0), Quaternion.identity) as GameObject;
+		GameObject newDeathReboot = Instantiate(FallingDeath, transform.position + new Vector3(-sectionUnit/2 + 1, -8.0f, 0), Quaternion.identity);
 		newDeathReboot.transform.SetParent(newSection.transform);
 	}
 	
@@ -269,12 +269,12 @@ public class MapGeneration : MonoBehaviour {
 			// run will not reach sectionsToBuild, so later runs start when the player walks into it.
 			if (i == 1 && (sectionsBuilt + sectionsBuiltPerRun - 1) < sectionsToBuild) {
 				//spawn in a gameobject that will tell next world to create, so build only invokes when player is about to enter the next level.
-				GameObject triggerMoreWorldCreation = Instantiate( triggerWorldBuilding, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity) as GameObject;
+				GameObject triggerMoreWorldCreation = Instantiate( triggerWorldBuilding, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity);
 				triggerMoreWorldCreation.transform.SetParent(transform);
 			}
 			
 			//spawn in world, create the section
-			GameObject newSection = Instantiate( emptyWorldSection, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity) as GameObject;
+			GameObject newSection = Instantiate( emptyWorldSection, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity);
 			newSection.transform.SetParent(transform);
 			
 			CreateWorldSection sectionBuilder = newSection.GetComponent<CreateWorldSection>();
@@ -295,11 +295,11 @@ public class MapGeneration : MonoBehaviour {
 			// been spawned.
 			powerUpsAttained = sectionBuilder.GetPowerUpsSpawned();
 			
-			GameObject newDeathReboot = Instantiate(FallingDeath, transform.position + new Vector3(sectionUnit * sectionsBuilt + sectionUnit/2, -8.0f, 0), Quaternion.identity) as GameObject;
+			GameObject newDeathReboot = Instantiate(FallingDeath, transform.position + new Vector3(sectionUnit * sectionsBuilt + sectionUnit/2, -8.0f, 0), Quaternion.identity);
 			newDeathReboot.transform.SetParent(newSection.transform);
 			
 			//create background section object
-			GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(backgroundUnit * backgroundsBuilt + backgroundUnit/2, 3.5f, 0), Quaternion.identity) as GameObject;
+			GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(backgroundUnit * backgroundsBuilt + backgroundUnit/2, 3.5f, 0), Quaternion.identity);
 			newBackground.transform.SetParent(sectionBuilder.transform);
 			
 			backgroundsBuilt++;
@@ -316,7 +316,7 @@ public class MapGeneration : MonoBehaviour {
 	
 	public void CreateEndOfWorld() {
 		//objects created should pos(i) but pos + to the length of sections built, (-1 for doors)
-		GameObject newSection = Instantiate( emptyWorldSection, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity) as GameObject;
+		GameObject newSection = Instantiate( emptyWorldSection, transform.position + new Vector3(sectionUnit * sectionsBuilt, 0, 0), Quaternion.identity);
 		newSection.transform.SetParent(transform);
 		CreateWorldSection sectionBuilder = newSection.GetComponent<CreateWorldSection>();
 		
@@ -328,7 +328,7 @@ public class MapGeneration : MonoBehaviour {
 		// Stops the camera 9.5 units short of the end section's start.
 		cam.SetMaxX(sectionsBuilt * sectionUnit - 9.5f);
 				
-		GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(backgroundUnit * backgroundsBuilt + backgroundUnit/2, 3.5f, 0), Quaternion.identity) as GameObject;
+		GameObject newBackground = Instantiate( backgroundSet[Random.Range(0, backgroundSet.Length)], transform.position + new Vector3(backgroundUnit * backgroundsBuilt + backgroundUnit/2, 3.5f, 0), Quaternion.identity);
 		newBackground.transform.SetParent(sectionBuilder.transform);
 	}
 	
@@ -360,7 +360,7 @@ public class MapGeneration : MonoBehaviour {
 	
 	public void SpawnWallOfDeath() {
 		// Placed at a fixed world position behind the level start.
-		GameObject newObj = Instantiate(wallOfDeath, new Vector3(-20, -8.0f, 0), Quaternion.identity) as GameObject;
+		GameObject newObj = Instantiate(wallOfDeath, new Vector3(-20, -8.0f, 0), Quaternion.identity);
 		newObj.transform.SetParent(transform);
 	}
 	

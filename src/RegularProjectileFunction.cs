@@ -104,10 +104,10 @@ public class RegularProjectileFunction : MonoBehaviour {
                                        Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
 
             //Check for a hit with obstacles
-            hitWorld = Physics2D.Raycast(transform.position, temp, projectileHitDistance, (int)ObstacleCollideLayer);
+            hitWorld = Physics2D.Raycast(transform.position, temp, projectileHitDistance, ObstacleCollideLayer);
 
             //Check for hits with enemies
-            hitEnemy = Physics2D.Raycast(transform.position, temp, projectileHitDistance, (int)EnemyCollideLayer);
+            hitEnemy = Physics2D.Raycast(transform.position, temp, projectileHitDistance, EnemyCollideLayer);
 
             // With no hit all four turns run, which ends at original + 360, the same heading as
             // the start.

@@ -101,7 +101,7 @@ public class RespawnManager : MonoBehaviour
         // The tutorial portal destroys itself after use; this brings it back for the next run.
         if (tutorialDoor == null)
         {
-            tutorialDoor = Instantiate(tutorialDoorPrefab, startingTutorialDoorLocation, Quaternion.identity) as GameObject;
+            tutorialDoor = Instantiate(tutorialDoorPrefab, startingTutorialDoorLocation, Quaternion.identity);
         }
     }
 }

@@ -15,9 +15,9 @@ public class RoomTransition : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         playerScript = player.GetComponent<Player>();
-        cam = GameObject.Find("RealCam").gameObject;
+        cam = GameObject.Find("RealCam");
         camScript = cam.GetComponent<SmoothFollowCamera2D>();
         mapCreator = GameObject.Find("MapGenerator");
         velocity = Vector3.zero;

@@ -19,7 +19,7 @@ public class SpawnEnemy : MonoBehaviour {
         // later.
         if (Mathf.Abs(player.transform.position.x - transform.position.x) > 5f)
         {
-			enemy = (GameObject) Instantiate(enemyPrefab, transform.position, transform.rotation);
+			enemy = Instantiate(enemyPrefab, transform.position, transform.rotation);
 			// The enemy keeps a link back to this spawner so it can ask to be respawned.
 			enemy.GetComponent<BasicEnemyController>().spawnPoint = this.gameObject;
 		}

@@ -28,9 +28,9 @@ public class TutorialTransition : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         playerScript = player.GetComponent<Player>();
-        cam = GameObject.Find("RealCam").gameObject;
+        cam = GameObject.Find("RealCam");
         camScript = cam.GetComponent<SmoothFollowCamera2D>();
         velocity = Vector2.zero;
         GameObject black = transform.Find("BlackCover").gameObject;
