@@ -17,9 +17,8 @@ public class EditModeGridSnap : MonoBehaviour
             float x = Mathf.Round(transform.position.x * snapMulti) / snapMulti;
             float y = Mathf.Round(transform.position.y * snapMulti) / snapMulti;
             // z is always set to depth, whatever the object's current z.
-            var z = depth;
             //assign the new position values to the object:
-            transform.position = new Vector3(x, y, z);
+            transform.position = new Vector3(x, y, depth);
         }
     }
 }

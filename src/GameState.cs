@@ -23,7 +23,6 @@ public class GameState : MonoBehaviour {
         // LoadLevel finishes after this frame, so the lines below write to the Player object
         // already found in Start.
         Application.LoadLevel(Application.loadedLevel + levelAdjust);
-        var next_player = GameObject.Find("Player");
         player.GetComponent<Player>().playerHealth = playerHealth;
         player.GetComponent<Player>().playerMaxHealth = playerMaxHealth;
         player.GetComponent<Player>().playerLives = playerLives;

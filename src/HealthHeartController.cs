@@ -65,8 +65,7 @@ public class HealthHeartController : MonoBehaviour
             return maxFrameNumber;
         }
 
-        int framesTemp = (int)Mathf.Floor(player.playerHealth * factor);
         // Full health gives frame 0; example: factor 2 and 3 health gives frame 10 - 6 = 4.
-        return maxFrameNumber - framesTemp;
+        return maxFrameNumber - (int)Mathf.Floor(player.playerHealth * factor);
     }
 }

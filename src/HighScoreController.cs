@@ -47,10 +47,7 @@ public class HighScoreController : MonoBehaviour {
         }
         else
         {
-            string currentScore = highScore.ToString();
-            string nextScore = currentScore.PadLeft(7);
-            string finalScore = nextScore.Replace(' ', '0');
-            highScoreText.text = finalScore;
+            highScoreText.text = highScore.ToString().PadLeft(7).Replace(' ', '0');
         }
     }
 }

@@ -73,10 +73,7 @@ public class ScoreNumberController : MonoBehaviour {
         else
         {
             // Example: 1234 shows as "0001234"; a score over seven digits shows in full.
-            string currentScore = scoreNumber.ToString();
-            string nextScore = currentScore.PadLeft(7);
-            string finalScore = nextScore.Replace(' ', '0');
-            scoreNumberText.text = finalScore;
+            scoreNumberText.text = scoreNumber.ToString().PadLeft(7).Replace(' ', '0');
         }  
     }
 }

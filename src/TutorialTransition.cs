@@ -129,10 +129,6 @@ public class TutorialTransition : MonoBehaviour
             cam.transform.position = correction;
             yield return null;
         }
-        Vector3 temp = targetPosition;
-        temp.z = -1;
-        temp.y--;
-        // The player goes to the exact target; temp is not used.
         player.transform.position = targetPosition;
         transform.position = targetPosition;
         correction.Set(camTarget.x, camTarget.y, -11.0f);
