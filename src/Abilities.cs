@@ -61,8 +61,8 @@ public class Abilities : MonoBehaviour {
     {
         // The Vector2 drops z, so assigning it to the position sets the player's z to 0; the point
         // is not limited to any area here.
-        Vector2 clampedPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        transform.position = clampedPosition;
+        Vector2 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        transform.position = mouseWorldPosition;
     }
 
     /// <summary>

@@ -6,5 +6,5 @@ using UnityEngine;
 public interface BasicCharacter
 {
     //decrement health
-    void DecrementHealth(int idamage);
+    void DecrementHealth(int damage);
 }

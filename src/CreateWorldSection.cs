@@ -184,13 +184,13 @@ public class CreateWorldSection : MonoBehaviour
             // side's height row.
             if (sectionGeneration[x, (heightsOfSection[x] - minHeight)] == 0)
             {
-                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x - 0.5f, minHeight - 0.5f), Quaternion.identity);
-                iceShelf.transform.SetParent(transform);
+                var platformEnd = Instantiate(endOfPlatform, transform.position + new Vector3(x - 0.5f, minHeight - 0.5f), Quaternion.identity);
+                platformEnd.transform.SetParent(transform);
             }
             else if (sectionGeneration[x, (heightsOfSection[x] - minHeight)] == 2)
             {
-                var iceShelf = Instantiate(endOfPlatform, transform.position + new Vector3(x + 0.5f, minHeight - 0.5f), Quaternion.identity);
-                iceShelf.transform.SetParent(transform);
+                var platformEnd = Instantiate(endOfPlatform, transform.position + new Vector3(x + 0.5f, minHeight - 0.5f), Quaternion.identity);
+                platformEnd.transform.SetParent(transform);
             }
         }
     }
@@ -228,9 +228,9 @@ public class CreateWorldSection : MonoBehaviour
                 {
                     // Enemy prefab must carry PGCableEnemy, or GetComponent returns null and the
                     // next line throws.
-                    var enemyClass = Instantiate(enemy, transform.position + new Vector3(x, y + minHeight), Quaternion.identity);
-                    enemyClass.transform.SetParent(transform);
-                    enemyClass.GetComponent<PGCableEnemy>().InitializeEnemy(difficultyLevel, minHeight, maxRoofHeight);
+                    var newEnemy = Instantiate(enemy, transform.position + new Vector3(x, y + minHeight), Quaternion.identity);
+                    newEnemy.transform.SetParent(transform);
+                    newEnemy.GetComponent<PGCableEnemy>().InitializeEnemy(difficultyLevel, minHeight, maxRoofHeight);
                 }
             }
         }

@@ -20,9 +20,9 @@ public class ItemWindowController : MonoBehaviour {
         image.sprite = item[0];
     }
 
-    public void UpdateItemWindow(int arg)
+    public void UpdateItemWindow(int itemIndex)
     {
-        // arg must be a valid index into the loaded sprites, or this throws.
-        image.sprite = item[arg];
+        // itemIndex must be a valid index into the loaded sprites, or this throws.
+        image.sprite = item[itemIndex];
     }
 }

@@ -100,14 +100,14 @@ public class RegularProjectileFunction : MonoBehaviour {
                 break;
             }
             //Cast rays in four directions, turning 90 degrees each loop
-            Vector2 temp = new Vector2(Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed,
+            Vector2 dir = new Vector2(Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed,
                                        Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
 
             //Check for a hit with obstacles
-            hitWorld = Physics2D.Raycast(transform.position, temp, projectileHitDistance, ObstacleCollideLayer);
+            hitWorld = Physics2D.Raycast(transform.position, dir, projectileHitDistance, ObstacleCollideLayer);
 
             //Check for hits with enemies
-            hitEnemy = Physics2D.Raycast(transform.position, temp, projectileHitDistance, EnemyCollideLayer);
+            hitEnemy = Physics2D.Raycast(transform.position, dir, projectileHitDistance, EnemyCollideLayer);
 
             // With no hit all four turns run, which ends at original + 360, the same heading as
             // the start.

@@ -25,9 +25,9 @@ public class RoomTransition : MonoBehaviour {
         GameObject blackCoverObject = this.transform.Find("BlackCover").gameObject;
         blackCoverObject.SetActive(true);
         spriteRen = blackCoverObject.GetComponent<SpriteRenderer>();
-        Color origRen = spriteRen.material.color;
-        origRen.a = 0.0f;
-        spriteRen.material.color = origRen;
+        Color curColor = spriteRen.material.color;
+        curColor.a = 0.0f;
+        spriteRen.material.color = curColor;
         // Renamed so it can be found as "Door" by name.
         this.gameObject.name = "Door";
     }

@@ -66,12 +66,12 @@ public class SmoothFollowCamera2D : MonoBehaviour
             smoothTime = quickSmoothTime;
         }
 
-        float newX = targetPosition.x - transform.position.x;
-        float newY = targetPosition.y - transform.position.y;
+        float distanceX = targetPosition.x - transform.position.x;
+        float distanceY = targetPosition.y - transform.position.y;
         // Moves deltaTime/smoothTime of the remaining gap each frame: at 60 fps that is about 11%
         // with 0.15 s and about 33% with 0.05 s.
         float deltaTimeSmoothing = Time.deltaTime / smoothTime;
-        velocity = new Vector3(newX * deltaTimeSmoothing, newY * deltaTimeSmoothing, 0);
+        velocity = new Vector3(distanceX * deltaTimeSmoothing, distanceY * deltaTimeSmoothing, 0);
         transform.Translate(velocity, Space.World);
         // Keep the camera within its boundaries.
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, minX, maxX), Mathf.Clamp(transform.position.y, minY, maxY), transform.position.z);

@@ -25,7 +25,7 @@ public class TextBoxController : MonoBehaviour
     /// </summary>
     private float autoDelay = 3f;
 
-    private string[] exampleText;
+    private string[] messages;
     private int currentlyDisplayingText;
 
 
@@ -38,7 +38,7 @@ public class TextBoxController : MonoBehaviour
         Deactivate();
         CancelInvoke("SkipToNextText");
         disablePlayerControl = disableControl;
-        exampleText = message;
+        messages = message;
         Activate();
         if (portrait == 0)
         {
@@ -135,7 +135,7 @@ public class TextBoxController : MonoBehaviour
         textIsTyping = true;
         // Only equality is tested, so an empty message array makes this index grow past the end
         // instead of closing.
-        if (currentlyDisplayingText == exampleText.Length)
+        if (currentlyDisplayingText == messages.Length)
         {
             Deactivate();
         }
@@ -152,7 +152,7 @@ public class TextBoxController : MonoBehaviour
         textIsTyping = false;
         // Shows the resting portrait frame once the full text is displayed.
         portraitImage.sprite = curPortrait[0];
-        textComponent.text = exampleText[currentlyDisplayingText];
+        textComponent.text = messages[currentlyDisplayingText];
     }
 
 
@@ -160,18 +160,18 @@ public class TextBoxController : MonoBehaviour
     {
         textIsTyping = true;
         // Runs Length + 1 times so the last pass shows the full string.
-        for (int i = 0; i < exampleText[currentlyDisplayingText].Length + 1; ++i)
+        for (int i = 0; i < messages[currentlyDisplayingText].Length + 1; ++i)
         {
-            if (i < exampleText[currentlyDisplayingText].Length)
+            if (i < messages[currentlyDisplayingText].Length)
             {
                 // Spaces make no sound.
-                if (!exampleText[currentlyDisplayingText][i].Equals(' '))
+                if (!messages[currentlyDisplayingText][i].Equals(' '))
                 {
                     GetComponent<AudioSource>().Play();
                 }
             }
 
-            textComponent.text = exampleText[currentlyDisplayingText].Substring(0, i);
+            textComponent.text = messages[currentlyDisplayingText].Substring(0, i);
             yield return new WaitForSeconds(.06f);
         }
 
