@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job (../shared/jobs.md), through the example's scenes as the game is played.
+/// One test for each job the game offers, through the example's scenes as the game is played.
 /// </summary>
 public class JobTests
 {
@@ -21,7 +21,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job01_TitleBlinksAKeyLoadsTheCastleAndEnterHidesTheTitle()
+    public void TitleBlinksAKeyLoadsTheCastleAndEnterHidesTheTitle()
     {
         Play.Scene(Scenes.Title);
         Assert.Equal("", Play.Text("PressAnyKey"));
@@ -40,7 +40,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_RunAndJump()
+    public void RunAndJump()
     {
         Play.Scene(Scenes.Castle);
         Play.Frames(10);
@@ -84,7 +84,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_TouchingAnEnemyCostsItsDamageKnocksBackAndTintsRed()
+    public void TouchingAnEnemyCostsItsDamageKnocksBackAndTintsRed()
     {
         Play.Scene(Scenes.Castle);
         Player player = Play.Player;
@@ -107,7 +107,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_TheAimerFollowsTheCursorOrStickAndShotsHitWithACooldown()
+    public void TheAimerFollowsTheCursorOrStickAndShotsHitWithACooldown()
     {
         Play.Scene(Scenes.Castle);
         Play.Seconds(0.5f);
@@ -151,7 +151,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_TheFireballPickupUnlocksAFireballWhoseExplosionDeals150()
+    public void TheFireballPickupUnlocksAFireballWhoseExplosionDeals150()
     {
         Play.Scene(Scenes.Castle);
         Vector3 pickup = Play.Position("FireballTut");
@@ -177,7 +177,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_AGuardGrowsAtTheAimerAndPushesEnemiesAlongItsAngle()
+    public void AGuardGrowsAtTheAimerAndPushesEnemiesAlongItsAngle()
     {
         Play.Scene(Scenes.Castle);
         Input.SetAxis("AimHorizontal", 1);
@@ -199,7 +199,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_AKillCountsAndScoresAndTheSpawnerBringsTheEnemyBack()
+    public void AKillCountsAndScoresAndTheSpawnerBringsTheEnemyBack()
     {
         Play.Scene(Scenes.Castle);
         Play.MovePlayer(-120, Floor);
@@ -220,7 +220,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_TheDoorLeadsToANewLevelThatGrowsAsThePlayerGoes()
+    public void TheDoorLeadsToANewLevelThatGrowsAsThePlayerGoes()
     {
         Play.Scene(Scenes.Castle);
         Play.NextLevel();
@@ -258,7 +258,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_TheWallOfDeathMovesByTheDifficultyAndKillsWhatItTouches()
+    public void TheWallOfDeathMovesByTheDifficultyAndKillsWhatItTouches()
     {
         Play.Scene(Scenes.Castle);
         Play.NextLevel();
@@ -282,7 +282,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_WingsAddAJumpHealthAddsTwentyAndTheTutorialsComeBack()
+    public void WingsAddAJumpHealthAddsTwentyAndTheTutorialsComeBack()
     {
         Play.Scene(Scenes.Castle);
         Vector3 wings = Play.Position("YouCanFlyTut");
@@ -314,7 +314,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_AFallResetsTheRunAndKeepsTheHighScore()
+    public void AFallResetsTheRunAndKeepsTheHighScore()
     {
         Play.Scene(Scenes.Castle);
         Play.MovePlayer(Play.Position("FireballTut").x, Floor);
@@ -351,7 +351,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_PickupsKillsLevelsAndDistanceAddUpInSevenDigits()
+    public void PickupsKillsLevelsAndDistanceAddUpInSevenDigits()
     {
         Play.Scene(Scenes.Castle);
         Play.MovePlayer(Play.Position("FireballTut").x, Floor);
@@ -375,7 +375,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_TheCrowTalksAndScoldsAndThePortalLeadsToThePracticeRoom()
+    public void TheCrowTalksAndScoldsAndThePortalLeadsToThePracticeRoom()
     {
         Play.Scene(Scenes.Castle);
         // A shot at the crow just before: the speech replaces the angry line, and its timer too
@@ -449,7 +449,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_ASignShowsItsMessageWhileThePlayerIsInIt()
+    public void ASignShowsItsMessageWhileThePlayerIsInIt()
     {
         Play.Scene(Scenes.Castle);
         Assert.Null(Play.Find("SignText"));
@@ -463,7 +463,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_PauseAndEscapeFreezeAndResumeWithTheirMenus()
+    public void PauseAndEscapeFreezeAndResumeWithTheirMenus()
     {
         Play.Scene(Scenes.Title);
         Play.Key("x");
@@ -500,7 +500,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_TheCameraFollowsInsideItsBoundsAndTheScreenSizeIsFollowed()
+    public void TheCameraFollowsInsideItsBoundsAndTheScreenSizeIsFollowed()
     {
         Play.Scene(Scenes.Castle);
         Play.NextLevel();
@@ -534,7 +534,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_TheFountainHealsUpToTheMaximum()
+    public void TheFountainHealsUpToTheMaximum()
     {
         Play.Scene(Scenes.Castle);
         Player player = Play.Player;
@@ -551,7 +551,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_LivesGameOverAndWinInTheLevelScene()
+    public void LivesGameOverAndWinInTheLevelScene()
     {
         Play.Scene(Scenes.Level);
         Player player = Play.Player;
@@ -580,7 +580,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_OutsidePlayModeTheGridSnapSnapsAndInPlayModeItGoes()
+    public void OutsidePlayModeTheGridSnapSnapsAndInPlayModeItGoes()
     {
         Play.Scene(Scenes.Castle, playing: false);
         Transform sign = Play.Find("Sign").transform;
