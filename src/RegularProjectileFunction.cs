@@ -101,7 +101,7 @@ public class RegularProjectileFunction : MonoBehaviour {
             }
             //Cast rays in four directions, turning 90 degrees each loop
             Vector2 dir = new Vector2(Mathf.Cos(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed,
-                                       Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
+                                      Mathf.Sin(angleOfRotation * Mathf.Deg2Rad) * projectileSpeed);
 
             //Check for a hit with obstacles
             hitWorld = Physics2D.Raycast(transform.position, dir, projectileHitDistance, ObstacleCollideLayer);
